@@ -14,7 +14,7 @@ using Firebase.Messaging;
 
 namespace Torlefen.Mobile.Container.Android
 {
-    [Activity(Icon = "@drawable/ic_launcher", MainLauncher = false, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.LayoutDirection, Theme = "@android:style/Theme.NoTitleBar")]
+    [Activity(Icon = "@drawable/ic_launcher", MainLauncher = true, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.LayoutDirection, Theme = "@android:style/Theme.NoTitleBar")]
     public class MainActivity : Activity
     {
         internal static readonly String CHANNEL_ID = "my_notification_channel";
